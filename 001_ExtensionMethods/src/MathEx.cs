@@ -1,0 +1,363 @@
+using System;
+using System.Collections.Generic;
+
+namespace ExtensionMethods
+{
+    /// <summary>
+    /// Extends the functionality of the Math class with some new functions,
+    /// special comparisons, etc.
+    /// </summary>
+    public static partial class MathEx
+    {
+        public const decimal PI = 3.1415926535897932384626433833M;
+        public const double DEG2RAD = Math.PI / 180;
+        public const double RAD2DEG = 180 / Math.PI;
+        public const double PI_90 = Math.PI / 2;
+        public const double PI_180 = Math.PI;
+        public const double PI_360 = Math.PI*2;
+        /// <summary>
+        /// double.Epsilon is the smallest positive double, so only nearly exact matches with zero
+        /// pass in Wide mode.
+        /// </summary>
+        private static readonly double _wide = double.Epsilon;// 5e-324;
+        public static double MaxDiff { get; private set; } = 0;
+        public static double ZeroThresh { get; private set; } = _wide;
+        public static double ZeroThresh2 { get; private set; } = _wide;
+        public static int ULP { get; private set; } = 1;
+        public static int SigFigures { get; private set; } = 15;
+
+        private static bool CheckDiffs()
+        {
+            // Exactly one of MaxDiff and ULP must be positive; ULP mode also needs a positive
+            // ZeroThresh, because ULP distance cannot be measured against 0.
+            if (MaxDiff <= 0 && ULP <= 0 || (MaxDiff > 0 && ULP > 0))
+                throw new ArgumentException("'MaxDiff' and 'ULP' can neither both be > 0 nor <= 0");
+            if (ULP > 0 && ZeroThresh <= 0)
+                throw new ArgumentException("Parameter 'ZeroThresh' can not be <= 0 when 'ULP' > 0");
+            // Returning false lets AlmostEqual end with this call: if the settings are valid but
+            // no tolerance applies, the answer is "not equal".
+            return false;
+        }
+        /// <summary>
+        /// Sets a "tolerance range" for this extenion instance. "Range" is a slight misnomer here.
+        /// </summary>
+        /// <param name="range"> Preconfigured values: None, Wide, or Graphics (which allows up to maxdiff)</param>
+        public static void SetRange(Range range)
+        {
+            switch (range)
+            {
+                case Range.None:
+                    MaxDiff = ULP = 0;
+                    break;
+                case Range.Graphics:
+                    MaxDiff = 0.001;
+                    ULP = 0;
+                    // Graphics mode uses an absolute tolerance of 0.001 for all comparisons,
+                    // including those with zero.
+                    ZeroThresh = ZeroThresh2 = MaxDiff;
+                    break;
+                case Range.Wide:
+                    MaxDiff = 0;
+                    ULP = 1;
+                    ZeroThresh = ZeroThresh2 = _wide;
+                    break;
+            }
+        }
+        /// <summary>
+        /// Sets a numeric amount of tolerance (on top of strict math equality)
+        /// this instance to use (for non-zero numbers)
+        /// </summary>
+        /// <param name="maxDiff">Direct method - a amount for which to compare a-b to zero</param>
+        /// <param name="ulp">a correlated value to maxDiff, a method that compares bit representations = for floats blah, ignored when set to 0</param>
+        /// <param name="zeroThresh"> Amount to compare a-b when either a or b is 0  </param>
+        public static void SetRange(double maxDiff, int ulp = 0, double? zeroThresh = null)
+        {
+            MaxDiff = maxDiff;
+            ULP = ulp;
+            if (zeroThresh != null)
+                ZeroThresh = (double)zeroThresh;
+            else if (ulp == 0)
+                ZeroThresh = MaxDiff;
+            CheckDiffs();
+        }
+
+        /// <summary> Sets comparison options, some to just record an alt name </summary>
+        public static void SetRange2(int? sigFigures = null, double? zeroThresh2 = null)
+        {
+            // A null sigFigures compares as false here, so null skips the check and keeps the
+            // current value.
+            if (sigFigures < 1) throw new ArgumentException("Parameter 'sigFigures' must be > 0");
+            if (sigFigures != null) SigFigures = (int)sigFigures;
+            if (zeroThresh2 != null) ZeroThresh2 = (double)zeroThresh2;
+        }
+
+        /// <summary> Reset range to none </summary>
+        public static void ResetToZero()
+        {
+            MaxDiff = ZeroThresh = ULP = 0;
+        }
+
+        public enum Range { None, Wide, Graphics }
+    }
+
+    public static partial class MathEx /// DoubleComparisons
+    {
+        public static bool LT(this double self, double a)
+        { return self < a && !self.AlmostEqual(a); }
+        public static bool LTE(this double self, double a)
+        { return self < a || self.AlmostEqual(a); }
+
+        public static bool GT(this double self, double a)
+        { return self > a && !self.AlmostEqual(a); }
+        public static bool GTE(this double self, double a)
+        { return self > a || self.AlmostEqual(a); }
+
+        public static bool AlmostEqual(this double self, double a)
+        {
+            if (ULP > 0)
+            {
+                // When an operand is zero the code falls through to the absolute ZeroThresh test
+                // below, since the sign bit makes ULP distance meaningless there.
+                if (self == 0 || a == 0)
+                {
+                    if (ZeroThresh == 0)
+                    {
+                        throw new ArgumentException("A parameter is 0 - " +
+                            "but 'ZeroThresh' must be > 0.");
+                    }
+                }
+                else
+                {
+                    var lSelf = BitConverter.DoubleToInt64Bits(self);
+                    var lOther = BitConverter.DoubleToInt64Bits(a);
+                    // Operands with different sign bits, such as 1e-300 and -1e-300, count as
+                    // equal only if they are exactly equal.
+                    if (lSelf >> 63 != lOther >> 63)
+                    {
+                        return self == a; // One is negitive, one is not
+                    }
+                    // For doubles of the same sign, the integer distance between bit patterns
+                    // counts the representable values between them, so 1.0 and its next double
+                    // differ by 1.
+                    var l1 = Math.Abs(lSelf - lOther);
+                    return l1 <= ULP;
+                }
+            }
+            var maxDiff = 0d;
+            if (ULP > 0)
+                maxDiff = ZeroThresh;
+            else
+                maxDiff = MaxDiff;
+            if (maxDiff > 0)
+            {
+                var d1 = Math.Abs(self - a);
+                return d1 <= maxDiff;
+            }
+            return CheckDiffs();
+        }
+
+        public static bool AlmostEqual(this double self, double a, double maxDiff,
+            int ulp = 0, double? zeroThresh = null)
+        { // Special case with no need to manage backup or fixed local inst.
+            // Changes the global settings and then restores them, so it is not thread-safe and an
+            // exception would leave the temporary tolerance in place.
+            var maxDiffBack = MaxDiff;
+            var ulpBack = ULP;
+            var zeroThreshBack = ZeroThresh;
+            MaxDiff = maxDiff;
+            ULP = ulp;
+            if (zeroThresh != null)
+                ZeroThresh = (double)zeroThresh;
+            else if (ulp == 0)
+                ZeroThresh = MaxDiff;
+            var ret = self.AlmostEqual(a); 
+            MaxDiff = maxDiffBack;
+            ULP = ulpBack;
+            ZeroThresh = zeroThreshBack;
+            return ret;
+        }
+
+        /// <summary>
+        /// Simpler comparision method for doubles.
+        /// Is exceedingly comparable to AlmostEqual if Sig4 = ulp and ZeroThresh=MaxDiff.
+        /// </summary>
+        /// <param name="_self">double to compare to</param>
+        /// <param name="_a">double to compare with</param>
+        /// <returns></returns>
+        public static bool AlmostEqual2(this double _self, double _a)
+        {
+            var self = _self;
+            var a = _a;
+            if (self == a)
+                return true;
+            if (SigFigures > 0)
+            {// Test relative and absolute error
+                if (self == 0 || a == 0)
+                {
+                    if (ZeroThresh2 == 0)
+                        throw new ArgumentException("A comparisand is 0 - but 'ZeroThresh' can not be 0.");
+
+                    var absolDiff = Math.Abs(self - a);
+                    return absolDiff < ZeroThresh2;
+                }
+                else
+                {
+                    if (Math.Sign(self) != Math.Sign(a))
+                        return false;
+                    self = Math.Abs(self);
+                    a = Math.Abs(a);
+                    // The tolerance is relative to the larger magnitude: with 15 significant
+                    // figures and b = 250, order is 2 and the allowed difference is 5e-13.
+                    var b = self < a ? a : self;
+                    var order = Math.Floor(Math.Log10(b));
+                    var ret = Math.Abs(self - a) < 5.0 * Math.Pow(10, order - SigFigures);
+                    return ret;
+
+                }
+
+            }
+            throw new ArgumentException("'nSigFig' can not be <= 0");
+        }
+
+        public static bool AlmostZero(this double self)
+        {
+            return AlmostEqual(self, 0);
+        }
+
+        public static bool AlmostZero2(this double self)
+        {
+            return AlmostEqual2(self, 0);
+        }
+
+        public static decimal Sqrt(this decimal self)
+        {
+            decimal x = (decimal)Math.Sqrt((double)self), delta;
+            // Newton iterations refine the double estimate to decimal precision; a negative input
+            // makes the double Sqrt return NaN, and the decimal cast throws.
+            while (Math.Abs(delta = x * x - self) > 0.000000000000000000000000001M)
+            {
+                x -= delta / (2 * x);
+            }
+            return x;
+       }
+    }
+
+    public static partial class MathEx /// IntAndRoundingOps
+    {
+        public static int RoundToInt(this double self)
+        {
+            // AwayFromZero rounds 2.5 to 3 and -2.5 to -3, whereas the default banker's rounding
+            // would give 2.
+            return (int)Math.Round(self, MidpointRounding.AwayFromZero);
+        }
+
+        public static double Round(this double self, int nplaces,
+            MidpointRounding mpr=MidpointRounding.AwayFromZero)
+        { return Math.Round(self, nplaces, mpr); }  // Not recursive
+
+        public static double Round(this double self,
+        MidpointRounding mpr = MidpointRounding.AwayFromZero)
+        { return Math.Round(self, mpr); }
+
+
+        public static double RoundToSigFigs(this double self, int nSigFigs)
+        {
+            if (self == 0)
+                return 0;
+            double c = Math.Abs(self);
+            double x3 = Math.Log10(c);
+            // k becomes floor(log10|x|); the cast truncates toward zero, so negative fractions
+            // need the decrement, for example log10(0.05) is about -1.3, giving k = -2.
+            int k = (int)x3;
+
+            if (x3 < 0)
+                k--;
+            // x1 is the mantissa in [1,10), for example 0.05123 gives 5.123; rounding it to
+            // nSigFigs-1 decimals keeps nSigFigs digits.
+            double x1 = Math.Pow(10, x3 - k);
+
+            double x2 = Round(x1, nSigFigs - 1, MidpointRounding.AwayFromZero);
+            x2 *= Math.Pow(10, k);
+            if (self < 0)
+                x2 *= -1;
+            return x2;
+        } 
+
+        public static string ToString(this double self, int grouping, int? sigFigs = null,
+            string formatString = "{0:0.###}e{1:0}", List<double> list = null)
+        {
+            var selfIsNeg = self < 0;
+            var isZero = self == 0;
+            if (isZero)
+            {
+                return string.Format(formatString, 0, 0);
+            }
+
+            else
+            {
+                var selfAbs = Math.Abs(self);
+                if (sigFigs != null) selfAbs = selfAbs.RoundToSigFigs((int)sigFigs);
+                var num = Math.Log10(selfAbs);
+
+                var num2 = (int)num;
+                var num3 = num - num2;
+
+                // Splits the exponent so that it is a multiple of grouping (engineering notation
+                // when grouping is 3): 12345 gives mantissa 12.345 and exponent 3.
+                var num4 = num2 % grouping;
+                var num5 = num2 / grouping;
+                var num6 = num5 * grouping;
+                // Negative logs are shifted down one group so the mantissa stays at least 1; 0.005
+                // gives exponent -3 and mantissa 5.
+                if (num3 < 0 || (num3 == 0 && num4 < 0))
+                {
+                    num4 = -grouping - num4;
+                    num6 = num6 - grouping;
+                }
+                num3 = num3 + Math.Abs(num4);
+                var num9 = Math.Pow(10.0, num3);
+                if (list != null)
+                {
+                    list.Add(num9);
+                    list.Add(num6);
+                }
+                var sign = selfIsNeg ? "-" : "";
+                return sign + string.Format(formatString, num9, num6);
+            }
+        }
+    }
+
+    public static partial class MathEx
+    {
+        public static double NormalizeDegrees(this double angle)
+        {// Yield angle in range [-180, 180]
+            // The C# remainder keeps the dividend's sign, so -450 becomes -90 and 540 becomes 180,
+            // which is then returned as 180 and not -180.
+            angle %= 360;
+            if (angle > 180)
+                return angle - 360;
+            else if (angle < -180)
+                return angle + 360;
+            return angle;
+        }
+
+        public static double NormalizeRadians(this double angle)
+        {// Yield angle in range [-pi, pi]
+            angle %= PI_360;
+            if (angle > PI_180)
+                return angle - PI_360;
+            else if (angle < -Math.PI)
+                return angle + PI_360;
+            return angle;
+        }
+
+        public static double ToRadians(this double degrees)
+        {
+            return degrees * DEG2RAD;
+        }
+        public static double ToDegrees(this double radians)
+        {
+            return radians * RAD2DEG;
+        }
+    }
+}// namespace ExtensionMethods
