@@ -206,8 +206,14 @@ namespace ExtensionMethods
             var ret = new SortedDictionary<String, int>();
 
             if (scanColEnd == null)
-                scanColEnd = self.GetLength(scanCol);
-            
+                scanColEnd = self.GetLength(0);
+            for (int row = scanColStart; row < scanColEnd; row++)
+            {
+                var key = self[row, scanCol].ToString();
+                // Where the same text stands in several rows, the first of them is kept.
+                if (pattern(self[row, scanCol]) && !ret.ContainsKey(key))
+                    ret[key] = row;
+            }
             return ret;
         }
         
