@@ -437,14 +437,18 @@ namespace ExtensionMethods
         {
             // Adding half the frequency rounds to the nearest microsecond. For example, at
             // 10,000,000 ticks per second, 15 ticks gives (15,000,000 + 5,000,000) / 10,000,000 =
-            // 2.
-            return (1000000L * self.ElapsedTicks + Stopwatch.Frequency / 2) / Stopwatch.Frequency;
+            // 2. Whole seconds are scaled apart from the remaining ticks, so no product overflows.
+            var ticks = self.ElapsedTicks;
+            return ticks / Stopwatch.Frequency * 1000000L
+                + (1000000L * (ticks % Stopwatch.Frequency) + Stopwatch.Frequency / 2) / Stopwatch.Frequency;
         }
         public static long ElapsedNanoseconds(this Stopwatch self)
         {
-            // The product 1,000,000,000 × ElapsedTicks exceeds long.MaxValue beyond about 9.2e9
-            // ticks, which is roughly 15 minutes at 10 MHz.
-            return (1000000000L * self.ElapsedTicks + Stopwatch.Frequency / 2) / Stopwatch.Frequency;
+            // Whole seconds are scaled apart from the remaining ticks: 1,000,000,000 × ElapsedTicks
+            // would exceed long.MaxValue beyond about 9.2e9 ticks, roughly 15 minutes at 10 MHz.
+            var ticks = self.ElapsedTicks;
+            return ticks / Stopwatch.Frequency * 1000000000L
+                + (1000000000L * (ticks % Stopwatch.Frequency) + Stopwatch.Frequency / 2) / Stopwatch.Frequency;
         }
     }
 }

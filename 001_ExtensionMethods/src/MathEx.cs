@@ -34,8 +34,8 @@ namespace ExtensionMethods
                 throw new ArgumentException("'MaxDiff' and 'ULP' can neither both be > 0 nor <= 0");
             if (ULP > 0 && ZeroThresh <= 0)
                 throw new ArgumentException("Parameter 'ZeroThresh' can not be <= 0 when 'ULP' > 0");
-            // Returning false lets AlmostEqual end with this call: if the settings are valid but
-            // no tolerance applies, the answer is "not equal".
+            // AlmostEqual reaches this call only with a negative or NaN tolerance; a negative one
+            // throws above.
             return false;
         }
         /// <summary>
@@ -148,7 +148,8 @@ namespace ExtensionMethods
                 maxDiff = ZeroThresh;
             else
                 maxDiff = MaxDiff;
-            if (maxDiff > 0)
+            // A zero tolerance (Range.None, ResetToZero) compares strictly.
+            if (maxDiff >= 0)
             {
                 var d1 = Math.Abs(self - a);
                 return d1 <= maxDiff;
@@ -156,25 +157,37 @@ namespace ExtensionMethods
             return CheckDiffs();
         }
 
+        private static readonly object _explicitToleranceLock = new object();
+
         public static bool AlmostEqual(this double self, double a, double maxDiff,
             int ulp = 0, double? zeroThresh = null)
         { // Special case with no need to manage backup or fixed local inst.
-            // Changes the global settings and then restores them, so it is not thread-safe and an
-            // exception would leave the temporary tolerance in place.
-            var maxDiffBack = MaxDiff;
-            var ulpBack = ULP;
-            var zeroThreshBack = ZeroThresh;
-            MaxDiff = maxDiff;
-            ULP = ulp;
-            if (zeroThresh != null)
-                ZeroThresh = (double)zeroThresh;
-            else if (ulp == 0)
-                ZeroThresh = MaxDiff;
-            var ret = self.AlmostEqual(a); 
-            MaxDiff = maxDiffBack;
-            ULP = ulpBack;
-            ZeroThresh = zeroThreshBack;
-            return ret;
+            // Changes the global settings and then restores them, also after an exception; the
+            // lock keeps two such calls from restoring each other's temporary tolerance, but
+            // other comparisons running meanwhile see it.
+            lock (_explicitToleranceLock)
+            {
+                var maxDiffBack = MaxDiff;
+                var ulpBack = ULP;
+                var zeroThreshBack = ZeroThresh;
+                try
+                {
+                    MaxDiff = maxDiff;
+                    ULP = ulp;
+                    if (zeroThresh != null)
+                        ZeroThresh = (double)zeroThresh;
+                    else if (ulp == 0)
+                        ZeroThresh = MaxDiff;
+                    var ret = self.AlmostEqual(a);
+                    return ret;
+                }
+                finally
+                {
+                    MaxDiff = maxDiffBack;
+                    ULP = ulpBack;
+                    ZeroThresh = zeroThreshBack;
+                }
+            }
         }
 
         /// <summary>
@@ -231,11 +244,15 @@ namespace ExtensionMethods
 
         public static decimal Sqrt(this decimal self)
         {
-            decimal x = (decimal)Math.Sqrt((double)self), delta;
+            decimal x = (decimal)Math.Sqrt((double)self), delta, lastDelta = decimal.MaxValue;
             // Newton iterations refine the double estimate to decimal precision; a negative input
-            // makes the double Sqrt return NaN, and the decimal cast throws.
-            while (Math.Abs(delta = x * x - self) > 0.000000000000000000000000001M)
+            // makes the double Sqrt return NaN, and the decimal cast throws. A large input cannot
+            // bring the residual below the tolerance, so the loop also ends on a step that brings
+            // it no closer.
+            while (Math.Abs(delta = x * x - self) > 0.000000000000000000000000001M
+                && Math.Abs(delta) < lastDelta)
             {
+                lastDelta = Math.Abs(delta);
                 x -= delta / (2 * x);
             }
             return x;

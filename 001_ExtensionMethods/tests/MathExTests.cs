@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
 using ExtensionMethods;
 using Xunit;
 
@@ -62,10 +63,13 @@ namespace ExtensionMethods.Tests
             Assert.Throws<ArgumentException>(() => MathEx.SetRange(0.01, 1));
             Assert.Throws<ArgumentException>(() => MathEx.SetRange(0, 0));
             Assert.Throws<ArgumentException>(() => MathEx.SetRange(0, 1, 0));
+            // With no tolerance the comparisons are strict.
             MathEx.ResetToZero();
-            Assert.Throws<ArgumentException>(() => 1.0.AlmostEqual(2.0));
+            Assert.True(1.0.AlmostEqual(1.0));
+            Assert.False(1.0.AlmostEqual(NextUp(1.0)));
             MathEx.SetRange(MathEx.Range.None);
-            Assert.Throws<ArgumentException>(() => 1.0.AlmostEqual(2.0));
+            Assert.True(1.0.LT(NextUp(1.0)));
+            Assert.True(0.0.AlmostZero());
         }
 
         [Fact]
@@ -77,6 +81,8 @@ namespace ExtensionMethods.Tests
             Assert.Equal(0.001, MathEx.MaxDiff);
             Assert.Equal(0, MathEx.ULP);
             Assert.Throws<ArgumentException>(() => 0.0.AlmostEqual(1e-10, 0, 1, 0));
+            Assert.Equal(0.001, MathEx.MaxDiff);
+            Assert.Equal(0, MathEx.ULP);
             MathEx.SetRange(MathEx.Range.Graphics);
         }
 
@@ -102,6 +108,12 @@ namespace ExtensionMethods.Tests
             var root2 = 2m.Sqrt();
             Assert.True(Math.Abs(root2 * root2 - 2m) <= 0.000000000000000000000000001m);
             Assert.Throws<OverflowException>(() => (-1m).Sqrt());
+            // Too large for the residual to reach the tolerance; it must still end.
+            var large = 0m;
+            var thread = new Thread(() => large = 99999.5m.Sqrt()) { IsBackground = true };
+            thread.Start();
+            Assert.True(thread.Join(5000));
+            Assert.Equal(316.2269754464346768657166m, Math.Round(large, 22));
         }
 
         [Fact]

@@ -101,6 +101,13 @@ namespace ExtensionMethods.Tests
             Assert.True(seconds >= 0.019);
             Assert.InRange(sw.ElapsedMicroseconds(), seconds * 1e6 - 1, seconds * 1e6 + 1);
             Assert.InRange(sw.ElapsedNanoseconds(), seconds * 1e9 - 1000, seconds * 1e9 + 1000);
+            // Past long.MaxValue / 1e9 ticks (about 9.2 s at 1 GHz) the nanoseconds still fit.
+            sw.Start();
+            while (sw.ElapsedTicks <= long.MaxValue / 1000000000L)
+                Thread.Sleep(100);
+            sw.Stop();
+            seconds = sw.ElapsedSeconds();
+            Assert.InRange(sw.ElapsedNanoseconds(), seconds * 1e9 - 1000, seconds * 1e9 + 1000);
         }
     }
 }
