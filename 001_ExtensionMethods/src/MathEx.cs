@@ -281,23 +281,22 @@ namespace ExtensionMethods
         {
             if (self == 0)
                 return 0;
-            double c = Math.Abs(self);
-            double x3 = Math.Log10(c);
-            // k becomes floor(log10|x|); the cast truncates toward zero, so negative fractions
-            // need the decrement, for example log10(0.05) is about -1.3, giving k = -2.
-            int k = (int)x3;
+            double log = Math.Log10(Math.Abs(self));
+            // exponent becomes floor(log10|x|); the cast truncates toward zero, so negative
+            // fractions need the decrement, for example log10(0.05) is about -1.3, giving -2.
+            int exponent = (int)log;
 
-            if (x3 < 0)
-                k--;
-            // x1 is the mantissa in [1,10), for example 0.05123 gives 5.123; rounding it to
+            if (log < 0)
+                exponent--;
+            // mantissa lies in [1,10), for example 0.05123 gives 5.123; rounding it to
             // nSigFigs-1 decimals keeps nSigFigs digits.
-            double x1 = Math.Pow(10, x3 - k);
+            double mantissa = Math.Pow(10, log - exponent);
 
-            double x2 = Round(x1, nSigFigs - 1, MidpointRounding.AwayFromZero);
-            x2 *= Math.Pow(10, k);
+            double rounded = Round(mantissa, nSigFigs - 1, MidpointRounding.AwayFromZero);
+            rounded *= Math.Pow(10, exponent);
             if (self < 0)
-                x2 *= -1;
-            return x2;
+                rounded *= -1;
+            return rounded;
         } 
 
         public static string ToString(this double self, int grouping, int? sigFigs = null,
@@ -314,32 +313,31 @@ namespace ExtensionMethods
             {
                 var selfAbs = Math.Abs(self);
                 if (sigFigs != null) selfAbs = selfAbs.RoundToSigFigs((int)sigFigs);
-                var num = Math.Log10(selfAbs);
+                var log = Math.Log10(selfAbs);
 
-                var num2 = (int)num;
-                var num3 = num - num2;
+                var logInt = (int)log;
+                var mantissaLog = log - logInt;
 
                 // Splits the exponent so that it is a multiple of grouping (engineering notation
                 // when grouping is 3): 12345 gives mantissa 12.345 and exponent 3.
-                var num4 = num2 % grouping;
-                var num5 = num2 / grouping;
-                var num6 = num5 * grouping;
+                var remainder = logInt % grouping;
+                var exponent = logInt / grouping * grouping;
                 // Negative logs are shifted down one group so the mantissa stays at least 1; 0.005
                 // gives exponent -3 and mantissa 5.
-                if (num3 < 0 || (num3 == 0 && num4 < 0))
+                if (mantissaLog < 0 || (mantissaLog == 0 && remainder < 0))
                 {
-                    num4 = -grouping - num4;
-                    num6 = num6 - grouping;
+                    remainder = -grouping - remainder;
+                    exponent = exponent - grouping;
                 }
-                num3 = num3 + Math.Abs(num4);
-                var num9 = Math.Pow(10.0, num3);
+                mantissaLog = mantissaLog + Math.Abs(remainder);
+                var mantissa = Math.Pow(10.0, mantissaLog);
                 if (list != null)
                 {
-                    list.Add(num9);
-                    list.Add(num6);
+                    list.Add(mantissa);
+                    list.Add(exponent);
                 }
                 var sign = selfIsNeg ? "-" : "";
-                return sign + string.Format(formatString, num9, num6);
+                return sign + string.Format(formatString, mantissa, exponent);
             }
         }
     }
