@@ -418,7 +418,7 @@ namespace ExtensionMethods
             } else {
                 // The reverse search walks from the last index in range down to start and returns
                 // the highest match.
-                for (int n = (((int)_end) - 1); n >= (int)start; n--) 
+                for (int n = (int)_end - 1; n >= start; n--) 
                     if (self[n] == c) { index = n; return true; }
                 return false;
             }

@@ -139,8 +139,7 @@ namespace ExtensionMethods
                     // For doubles of the same sign, the integer distance between bit patterns
                     // counts the representable values between them, so 1.0 and its next double
                     // differ by 1.
-                    var l1 = Math.Abs(lSelf - lOther);
-                    return l1 <= ULP;
+                    return Math.Abs(lSelf - lOther) <= ULP;
                 }
             }
             var maxDiff = 0d;
@@ -151,8 +150,7 @@ namespace ExtensionMethods
             // A zero tolerance (Range.None, ResetToZero) compares strictly.
             if (maxDiff >= 0)
             {
-                var d1 = Math.Abs(self - a);
-                return d1 <= maxDiff;
+                return Math.Abs(self - a) <= maxDiff;
             }
             return CheckDiffs();
         }
@@ -178,8 +176,7 @@ namespace ExtensionMethods
                         ZeroThresh = (double)zeroThresh;
                     else if (ulp == 0)
                         ZeroThresh = MaxDiff;
-                    var ret = self.AlmostEqual(a);
-                    return ret;
+                    return self.AlmostEqual(a);
                 }
                 finally
                 {
@@ -210,8 +207,7 @@ namespace ExtensionMethods
                     if (ZeroThresh2 == 0)
                         throw new ArgumentException("A comparisand is 0 - but 'ZeroThresh' can not be 0.");
 
-                    var absolDiff = Math.Abs(self - a);
-                    return absolDiff < ZeroThresh2;
+                    return Math.Abs(self - a) < ZeroThresh2;
                 }
                 else
                 {
@@ -223,8 +219,7 @@ namespace ExtensionMethods
                     // figures and b = 250, order is 2 and the allowed difference is 5e-13.
                     var b = self < a ? a : self;
                     var order = Math.Floor(Math.Log10(b));
-                    var ret = Math.Abs(self - a) < 5.0 * Math.Pow(10, order - SigFigures);
-                    return ret;
+                    return Math.Abs(self - a) < 5.0 * Math.Pow(10, order - SigFigures);
 
                 }
 
