@@ -55,26 +55,24 @@ namespace ExtensionMethods
         /// <summary>-X</summary>
         public static T[,] FlipX<T>(this T[,] self)
         {
-            // In this method row holds the column upper bound and col the row upper bound, so the
-            // new array keeps the source shape.
-            var row = self.GetUpperBound(1);
-            var col = self.GetUpperBound(0);
-            var newAr = new T[col+1, row+1];
-            for (int i = 0; i <= row; ++i)
-                for (int j = 0; j <= col; ++j)
-                    newAr[j, row - i] = self[j, i];
+            var col = self.GetUpperBound(1);
+            var row = self.GetUpperBound(0);
+            var newAr = new T[row+1, col+1];
+            for (int i = 0; i <= col; ++i)
+                for (int j = 0; j <= row; ++j)
+                    newAr[j, col - i] = self[j, i];
             return newAr;
         }
 
         /// <summary>-Y</summary>
         public static T[,] FlipY<T>(this T[,] self)
         {
-            var row = self.GetUpperBound(1);
-            var col = self.GetUpperBound(0);
-            var newAr = new T[col+1, row+1];
-            for (int i = 0; i <= row; ++i)
-                for (int j = 0; j <= col; ++j)
-                    newAr[col-j, i] = self[j, i];
+            var col = self.GetUpperBound(1);
+            var row = self.GetUpperBound(0);
+            var newAr = new T[row+1, col+1];
+            for (int i = 0; i <= col; ++i)
+                for (int j = 0; j <= row; ++j)
+                    newAr[row-j, i] = self[j, i];
             return newAr;
         }
     }
